@@ -1,0 +1,11 @@
+namespace Reaction_Editor
+{
+    /// <summary>
+    /// Basis of a fraction: by mass or by mole.
+    /// </summary>
+    internal enum FracTypes
+    {
+        ByMass,
+        ByMole
+    }
+}
