@@ -12,17 +12,6 @@ namespace Reaction_Editor
     }
 
     /// <summary>
-    /// Values are distinct powers of two so they can be combined, e.g. All | Phase = 3.
-    /// </summary>
-    [Flags]
-    public enum CalcBasis
-    {
-        All = 1,
-        Phase = 2,
-        IPhase = 4
-    }
-
-    /// <summary>
     /// Values follow declaration order from 0; inserting or reordering members shifts every later
     /// number.
     /// </summary>
@@ -85,17 +74,6 @@ namespace Reaction_Editor
         Product,
         Standard,
         Custom
-    }
-
-    /// <summary>
-    /// Combinable flags, e.g. Mass | Molar = 5.
-    /// </summary>
-    [Flags]
-    public enum ViewType
-    {
-        Mass = 1,
-        Volume = 2,
-        Molar = 4
     }
 
     public delegate void StringHandler(string dir, string[] args);

@@ -80,7 +80,7 @@ namespace Reaction_Editor
                     return "FinalConc ";
                 switch (Basis)
                 {
-                case Basis.Liquid: return "mlFinalConc ";
+                case Basis.Molar: return "mlFinalConc ";
                 case Basis.Mass: return "msFinalConc ";
                 default: throw new Exception("Unexpected Code Flow");
                 }
@@ -133,7 +133,7 @@ namespace Reaction_Editor
             var extent = new FinalConcExtent();
             var basisMl = m.Groups["Basis"];
             if (basisMl.Success)
-                extent.Basis = basisMl.Value.Equals("ml", StringComparison.OrdinalIgnoreCase) ? Basis.Liquid : Basis.Mass;
+                extent.Basis = basisMl.Value.Equals("ml", StringComparison.OrdinalIgnoreCase) ? Basis.Molar : Basis.Mass;
 
             var phaseIn = m.Groups["InPhase"];
             // The phase is read only for versions that write it; otherwise, or when no phase is

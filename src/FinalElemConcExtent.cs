@@ -88,7 +88,7 @@ namespace Reaction_Editor
             {
                 switch (Basis)
                 {
-                case Basis.Liquid: return "mlFinalElemConc ";
+                case Basis.Molar: return "mlFinalElemConc ";
                 case Basis.Mass: return "msFinalElemConc ";
                 default: throw new Exception("Unexpected Code Flow");
                 }
@@ -166,7 +166,7 @@ namespace Reaction_Editor
             var extent = new FinalElemConcExtent();
             var basisMl = m.Groups["Basis"];
             if (basisMl.Success)
-                extent.Basis = basisMl.Value.Equals("ms", StringComparison.OrdinalIgnoreCase) ? Basis.Mass : Basis.Liquid;
+                extent.Basis = basisMl.Value.Equals("ms", StringComparison.OrdinalIgnoreCase) ? Basis.Mass : Basis.Molar;
 
             var phaseIn = m.Groups["InPhase"];
             IPhase tmp = IPhase.Liquid;

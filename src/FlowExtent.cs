@@ -30,7 +30,7 @@ namespace Reaction_Editor
                 }
                 switch (Basis)
                 {
-                case Basis.Liquid: return "ml" + type;
+                case Basis.Molar: return "ml" + type;
                 case Basis.Mass: return "ms" + type;
                 default: throw new Exception("Unexpected Control Flow");
                 }
@@ -107,7 +107,7 @@ namespace Reaction_Editor
             var extent = new FlowExtent();
             var basisMs = m.Groups["Basis"];
             if (basisMs.Success)
-                extent.Basis = basisMs.Value.Equals("ms", StringComparison.OrdinalIgnoreCase) ? Basis.Mass : Basis.Liquid;
+                extent.Basis = basisMs.Value.Equals("ms", StringComparison.OrdinalIgnoreCase) ? Basis.Mass : Basis.Molar;
             // Anything other than "FinalFlow" is read as an amount reacted.
             extent._type = m.Groups["Identifier"].Value.Equals("FinalFlow", StringComparison.OrdinalIgnoreCase) ? ExtentTypes.FinalFlow : ExtentTypes.AmountReacted;
             var specG = m.Groups["Specie"];

@@ -138,7 +138,7 @@ namespace Reaction_Editor
         private HXReaction(ListViewItem lvi) : base(new [] { "", "" })
         {
             LVI = lvi;
-            Changed += UpdateStatus;
+            NowChanged += UpdateStatus;
             UpdateStatus(this, new EventArgs());
         }
 

@@ -146,7 +146,7 @@ namespace Reaction_Editor
         /// Zero is tested first because it would otherwise fall below 0.0001. Negative values are
         /// always below 0.0001, so they also take the scientific form.
         /// </summary>
-        protected static string DoubleToString(double d)
+        protected internal static string DoubleToString(double d)
         {
             if (d == 0) return d.ToString();
             if (d < 0.0001 || d > 1000)

@@ -6,6 +6,7 @@ using Reaction_Editor.DataStructures;
 
 namespace Reaction_Editor
     {
+    [ExtentHolder(ExtentTypes.SpModelProp)]
     internal class SpModelPropExtent : ReactionExtent
         {
         internal override string StartString { get { return "SpModelProp"; } }
@@ -121,6 +122,7 @@ namespace Reaction_Editor
 
         }
 
+    [ExtentHolder(ExtentTypes.UserCalc)]
     internal class UserCalcExtent : ReactionExtent
         {
         public override ExtentTypes Type => ExtentTypes.UserCalc;
@@ -198,6 +200,7 @@ namespace Reaction_Editor
             }
         }
 
+    [ExtentHolder(ExtentTypes.SpCalc)]
     internal class SpCalcExtent : ReactionExtent
         {
         public override ExtentTypes Type => ExtentTypes.SpCalc;

@@ -507,13 +507,14 @@ namespace Reaction_Editor
         }
 
         /// <summary>
-        /// Clears the shared species, element, IPhase, calculation, view and conversion lists.
+        /// Clears the shared species, element, IPhase, model, calculation, view and conversion lists.
         /// </summary>
         public static void UnloadDatabase()
         {
             Species.ClearSpeciesList();
             Element.ElementList.Clear();
             IPhase.ClearPhaseList();
+            SpModel.LoadedModels.Clear();
             UserCalculation.LoadedCalcs.Clear();
             SpCalculation.LoadedCalcs.Clear();
             CalcView.LoadedViews.Clear();

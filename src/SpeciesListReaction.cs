@@ -170,7 +170,7 @@ namespace Reaction_Editor
                 case ListType.Source:
                 case ListType.SourceRecycle:
                 case ListType.Recycle:
-                    if (Program.BelvaVelVersion >= new Version(9, 3))
+                    if (Program.SysCADVersion >= new Version(9, 3))
                         OriginalMatch = SourceRegex3.Match(ToSaveString());
                     else
                         OriginalMatch = SourceRegex1.Match(ToSaveString());
@@ -187,9 +187,9 @@ namespace Reaction_Editor
             {
             get
                 {
-                if (Program.BelvaVelVersion < new Version(9, 3))
+                if (Program.SysCADVersion < new Version(9, 3))
                     return 1;
-                else if (Program.BelvaVelVersion == new Version(9, 3))
+                else if (Program.SysCADVersion == new Version(9, 3))
                     return 3;
                 else
                     return 4;
@@ -279,7 +279,7 @@ namespace Reaction_Editor
             // The raw text is kept even when it parses. This lets SpeciesString fall back to it if
             // the list later becomes invalid.
             _cache = Species.FromCommaList(s, out _listOk);
-            if (_listOk && Program.BelvaVelVersion >= new Version(9, 3))
+            if (_listOk && Program.SysCADVersion >= new Version(9, 3))
                 {
                 if (_cache.Any(sp => sp.IsWater))
                     warningFunc("Cannot add water as source or sink.");
@@ -411,7 +411,7 @@ namespace Reaction_Editor
                 case ListType.Source:
                 case ListType.SourceRecycle:
                 case ListType.Recycle:
-                    if (Program.BelvaVelVersion >= new Version(9, 3))
+                    if (Program.SysCADVersion >= new Version(9, 3))
                         m = SourceRegex3.Match(ToSaveString());
                     else
                         m = SourceRegex1.Match(ToSaveString());
@@ -428,7 +428,7 @@ namespace Reaction_Editor
             {
             if (this.SpeciesList.Contains(newSpecies))
                 return false;
-            if (newSpecies.IsWater && Program.BelvaVelVersion >= new Version(9, 3))
+            if (newSpecies.IsWater && Program.SysCADVersion >= new Version(9, 3))
                 return false;
             return true;
             }
