@@ -40,8 +40,12 @@ namespace Reaction_Editor
             if (val.Success)
             {
                 double a;
-                if (double.TryParse(val.Value, out a)) Value = a;
+                // Electrolysis is kept as a percent and FeedT or EnvironmentT as NaN, as in Revert.
+                if (double.TryParse(val.Value, out a)) Value = Type == HXTypes.Electrolysis ? a * 100 : a;
+                else if (val.Value.Trim() != "") Value = double.NaN;
             }
+            BasisTypes basis;
+            if (Enum.TryParse(rxnMatch.Groups["BasisValue"].Value, out basis)) Basis = basis;
             var val2 = rxnMatch.Groups["Value2"];
             if (val2.Success)
             {
