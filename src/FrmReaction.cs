@@ -254,7 +254,8 @@ namespace Reaction_Editor
             var drag = e.Data.GetData(typeof(SpeciesDrag)) as SpeciesDrag;
             if (drag == null) return null;
             species = ((ListBox)drag.Control).Items[drag.StartIndex] as Species;
-            var item = lstEntries.GetItemAt(lstEntries.PointToClient(new Point(e.X, e.Y)).X, lstEntries.PointToClient(new Point(e.X, e.Y)).Y);
+            var point = lstEntries.PointToClient(new Point(e.X, e.Y));
+            var item = lstEntries.GetItemAt(point.X, point.Y);
             var list = item?.Tag as SpeciesListReaction;
             return list != null && species != null && list.CanAddSpecies(species) ? list : null;
         }
