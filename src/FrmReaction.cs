@@ -209,7 +209,12 @@ namespace Reaction_Editor
                 if (!m.Success)
                     Program.Log.Message("'" + txtEntry.Text + "' does not fit the selected entry.", MessageType.Error);
                 else if (list != null)
+                {
+                    // SetRegex also stores the line as the revert point; Apply keeps the old one.
+                    var revertPoint = list.OriginalMatch;
                     list.SetRegex(m, list.SaveFormatVer, source, "Apply");
+                    list.OriginalMatch = revertPoint;
+                }
                 else
                     ((HXReaction)entry).SetRegex(m);
             }

@@ -58,6 +58,8 @@ namespace Reaction_Editor.Tests
             SelectEntry(0);
             Click("btnApply", "SourceList: Source,Recycle CuO(s), H2SO4(aq)");
             Assert.Equal("Source,Recycle: CuO(s), H2SO4(aq)", Entries[0]);
+            Find<Button>("btnRevert").PerformClick();
+            Assert.Equal("Source: CO2(g)", Entries[0]);
         }
 
         [Fact]
