@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 
@@ -163,9 +164,9 @@ namespace Reaction_Editor
             else
                 speciesError = false;
 
-            extent.Value = double.Parse(m.Groups["Value"].Value);
+            extent.Value = double.Parse(m.Groups["Value"].Value, CultureInfo.InvariantCulture);
             if (m.Groups["T"].Success)
-                extent.Temperature = double.Parse(m.Groups["T"].Value);
+                extent.Temperature = double.Parse(m.Groups["T"].Value, CultureInfo.InvariantCulture);
 
             return extent;
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 
@@ -44,10 +45,10 @@ namespace Reaction_Editor
 
         public override string ToString()
         {
-            // Value and temperature use the default number formatting here, not DoubleToString,
-            // and a null element or phase writes an empty symbol.
-            var s = StartString + Element?.Symbol + " As " + PhaseAs?.Symbol + " In " + PhaseIn?.Symbol + " = " + Value;
-            if (!double.IsNaN(Temperature)) s += " at " + Temperature;
+            // Value and temperature use the invariant culture's default formatting here, not
+            // DoubleToString, and a null element or phase writes an empty symbol.
+            var s = StartString + Element?.Symbol + " As " + PhaseAs?.Symbol + " In " + PhaseIn?.Symbol + " = " + Value.ToString(CultureInfo.InvariantCulture);
+            if (!double.IsNaN(Temperature)) s += " at " + Temperature.ToString(CultureInfo.InvariantCulture);
             return s;
         }
 
@@ -208,8 +209,8 @@ namespace Reaction_Editor
                         , elemName), MessageType.Error);
             }
 
-            extent.Value = double.Parse(m.Groups["Value"].Value);
-            if (m.Groups["T"].Success) extent.Temperature = double.Parse(m.Groups["T"].Value);
+            extent.Value = double.Parse(m.Groups["Value"].Value, CultureInfo.InvariantCulture);
+            if (m.Groups["T"].Success) extent.Temperature = double.Parse(m.Groups["T"].Value, CultureInfo.InvariantCulture);
 
             speciesError = false;
             return extent;

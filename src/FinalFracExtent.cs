@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 
@@ -88,7 +89,7 @@ namespace Reaction_Editor
             extent.ByPhase = m.Groups["Phase"].Value.Equals("Phase", StringComparison.OrdinalIgnoreCase);
             extent.Species = Species.FromString(m.Groups["Specie"].Value, false);
             speciesError = extent.Species == null;
-            var val = double.Parse(m.Groups["Value"].Value);
+            var val = double.Parse(m.Groups["Value"].Value, CultureInfo.InvariantCulture);
             if (m.Groups["Percent"].Success)
                 val *= 0.01;
             extent.Value = val;

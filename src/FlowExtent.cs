@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 
@@ -37,7 +38,7 @@ namespace Reaction_Editor
             }
         }
 
-        public override string ToString() => StartString + Species?.Symbol + " = " + Value;
+        public override string ToString() => StartString + Species?.Symbol + " = " + Value.ToString(CultureInfo.InvariantCulture);
 
         /// <summary>
         /// The display multiplies by 3600, e.g. a stored 0.5 shows as 1800 kg / h, so the stored
@@ -119,7 +120,7 @@ namespace Reaction_Editor
             else
                 speciesError = false;
             if (m.Groups["Value"].Success)
-                extent.Value = double.Parse(m.Groups["Value"].Value);
+                extent.Value = double.Parse(m.Groups["Value"].Value, CultureInfo.InvariantCulture);
 
             return extent;
         }

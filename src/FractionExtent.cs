@@ -1,6 +1,7 @@
 namespace Reaction_Editor
 {
     using System;
+    using System.Globalization;
     using System.Text;
     using System.Text.RegularExpressions;
 
@@ -72,7 +73,7 @@ namespace Reaction_Editor
             if (m.Groups["Specie"].Success)
                 re.Specie = Compound.FromString(m.Groups["Specie"].Value);
 
-            var value = double.Parse(m.Groups["Value"].Value);
+            var value = double.Parse(m.Groups["Value"].Value, CultureInfo.InvariantCulture);
 
             // Percent is converted before assignment, so the cap applies to the fraction: "150%"
             // becomes 1.5, then 1.
@@ -80,7 +81,7 @@ namespace Reaction_Editor
                 value *= 0.01;
             re.Value = value;
 
-            if (m.Groups["Rate"].Success && Program.Dynamic && m.Groups["Stabilised"].Success)
+            if (re is DynamicRateExtent && m.Groups["Stabilised"].Success)
                 ((DynamicRateExtent)re).Stabilised = true;
             return re;
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 
@@ -74,14 +75,14 @@ namespace Reaction_Editor
             }
             else
                 speciesError = false;
-            var val = double.Parse(m.Groups["Value"].Value);
+            var val = double.Parse(m.Groups["Value"].Value, CultureInfo.InvariantCulture);
             if (m.Groups["Percent"].Success)
                 val *= 0.01;
             ext.Value = val;
 
-            // The cast holds only when the Rate group read "Rate"; with TimePeriod and Stabilised
-            // the extent is not a DynamicRateExtent.
-            if (m.Groups["Rate"].Success && Program.Dynamic && m.Groups["Stabilised"].Success)
+            // Only a DynamicRateExtent is stabilised; with TimePeriod or a lower-case rate the
+            // Stabilised word is ignored.
+            if (ext is DynamicRateExtent && m.Groups["Stabilised"].Success)
                 ((DynamicRateExtent)ext).Stabilised = true;
 
             return ext;

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 namespace Reaction_Editor
@@ -37,8 +38,8 @@ namespace Reaction_Editor
         {
             s = s.Trim();
             if (s.EndsWith("%"))
-                return double.Parse(s.TrimEnd('%')) / 100;
-            return double.Parse(s);
+                return double.Parse(s.TrimEnd('%'), CultureInfo.InvariantCulture) / 100;
+            return double.Parse(s, CultureInfo.InvariantCulture);
         }
     }
 }

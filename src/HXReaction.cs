@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -41,7 +42,7 @@ namespace Reaction_Editor
             {
                 double a;
                 // Electrolysis is kept as a percent and FeedT or EnvironmentT as NaN, as in Revert.
-                if (double.TryParse(val.Value, out a)) Value = Type == HXTypes.Electrolysis ? a * 100 : a;
+                if (double.TryParse(val.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out a)) Value = Type == HXTypes.Electrolysis ? a * 100 : a;
                 else if (val.Value.Trim() != "") Value = double.NaN;
             }
             BasisTypes basis;
@@ -50,7 +51,7 @@ namespace Reaction_Editor
             if (val2.Success)
             {
                 double a;
-                if (double.TryParse(val2.Value, out a)) Value2 = a;
+                if (double.TryParse(val2.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out a)) Value2 = a;
             }
 
             Enabled = !rxnMatch.Groups["Disabled"].Success;
@@ -194,7 +195,7 @@ namespace Reaction_Editor
             else
             {
                 // An unparsable value leaves 0, since TryParse zeroes its output on failure.
-                double.TryParse(OriginalMatch.Groups["Value"].Value, out _value);
+                double.TryParse(OriginalMatch.Groups["Value"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out _value);
             }
             if (OriginalMatch.Groups["BasisValue"].Success)
             {
@@ -216,7 +217,7 @@ namespace Reaction_Editor
             if (OriginalMatch.Groups["Value2"].Value.Trim() == "")
                 _value2 = 100;
             else
-                double.TryParse(OriginalMatch.Groups["Value2"].Value, out _value2);
+                double.TryParse(OriginalMatch.Groups["Value2"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out _value2);
 
             // The fields are set directly, not through the properties, so loading raises no
             // change; the flag is then cleared.

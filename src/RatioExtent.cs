@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 
@@ -92,7 +93,7 @@ namespace Reaction_Editor
             extent.Species = Species.FromString(m.Groups["Specie"].Value, false);
             extent.Species2 = Species.FromString(m.Groups["Specie2"].Value, false);
             speciesError = extent.Species == null || extent.Species2 == null;
-            extent.Value = double.Parse(m.Groups["Value"].Value);
+            extent.Value = double.Parse(m.Groups["Value"].Value, CultureInfo.InvariantCulture);
             return extent;
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.IO;
@@ -150,9 +151,9 @@ namespace Reaction_Editor
         {
             if (d == 0) return d.ToString();
             if (d < 0.0001 || d > 1000)
-                return d.ToString("0.############E+0");
+                return d.ToString("0.############E+0", CultureInfo.InvariantCulture);
             else
-                return d.ToString();
+                return d.ToString(CultureInfo.InvariantCulture);
         }
 
         public override string ToString()

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Reaction_Editor.DataStructures;
@@ -115,7 +116,7 @@ namespace Reaction_Editor
                 }
 
             // This parse cannot fail, because the regex has already matched a number.
-            result.Value = double.Parse(m.Groups["Value"].Value);
+            result.Value = double.Parse(m.Groups["Value"].Value, CultureInfo.InvariantCulture);
 
             return result;
             }
@@ -135,7 +136,7 @@ namespace Reaction_Editor
 
         public override string ToString()
             {
-            return StartString + Calculation + " = " + this.Value;
+            return StartString + Calculation + " = " + this.Value.ToString(CultureInfo.InvariantCulture);
             }
 
         public override string ToDisplayString()
@@ -189,7 +190,7 @@ namespace Reaction_Editor
             else
                 Program.Log.Message("User Calculation '" + calcName + "' not found in specie database.", MessageType.Error);
 
-            result.Value = double.Parse(m.Groups["Value"].Value);
+            result.Value = double.Parse(m.Groups["Value"].Value, CultureInfo.InvariantCulture);
 
             return result;
             }
@@ -213,7 +214,7 @@ namespace Reaction_Editor
 
         public override string ToString()
             {
-            return StartString + Calculation?.Name + " as " + View?.Symbol + " in " + SpBasis + " = " + this.Value;
+            return StartString + Calculation?.Name + " as " + View?.Symbol + " in " + SpBasis + " = " + this.Value.ToString(CultureInfo.InvariantCulture);
             }
 
         public override string ToDisplayString()
@@ -343,7 +344,7 @@ namespace Reaction_Editor
             else
                 Program.Log.Message($"SpCalc Basis '{basisName}' unrecognised. Allowed values: ({Enum.GetNames(typeof(CalcBasis)).Aggregate("", (running, current) => running + "," + current)})", MessageType.Error);
 
-            result.Value = double.Parse(m.Groups["Value"].Value);
+            result.Value = double.Parse(m.Groups["Value"].Value, CultureInfo.InvariantCulture);
 
             speciesError = false;
             return result;
@@ -395,7 +396,7 @@ namespace Reaction_Editor
                 Value = 1;
             if (TimePeriod < 0)
                 TimePeriod = 0;
-            return "Fraction " + this.Species + " = " + this.Value + " TimePeriod = " + DoubleToString(TimePeriod);
+            return "Fraction " + this.Species + " = " + this.Value.ToString(CultureInfo.InvariantCulture) + " TimePeriod = " + DoubleToString(TimePeriod);
             }
 
         public static ReactionExtent Parse(string s, out bool speciesError)
@@ -463,7 +464,7 @@ namespace Reaction_Editor
                 EquilibriumExtent result = new EquilibriumExtent();
                 // The prefix is removed by length because the match above ignores case.
                 s = s.Remove(0, "equilibrium".Length).Trim('=', ' ').Trim();
-                result.Value = double.Parse(s);
+                result.Value = double.Parse(s, CultureInfo.InvariantCulture);
                 return result;
                 }
             catch (Exception ex)

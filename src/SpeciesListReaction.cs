@@ -22,16 +22,16 @@ namespace Reaction_Editor
         /// before it. A leading ";" marks the line as disabled, and the conditional group then
         /// requires a trailing ";Enabled=false".
         /// </summary>
-        public static Regex SourceRegex1 = new Regex(@"(;RC(\d+|-):(?<Comment>[^\r\n]*))?(^|\r*\n)[^\S\r\n]*(?<Disabled>;)?(?<Type>Source)[^\S\r\n]*:(?<Value>[^;\r\n]*)(?(Disabled)\s*;Enabled=false)", RegexOptions.IgnoreCase | RegexOptions.ExplicitCapture | RegexOptions.Compiled);
+        public static Regex SourceRegex1 = new Regex(@"(;RC(\d+|-): ?(?<Comment>[^\r\n]*))?(^|\r*\n)[^\S\r\n]*(?<Disabled>;)?(?<Type>Source)[^\S\r\n]*:(?<Value>[^;\r\n]*)(?(Disabled)\s*;Enabled=false)", RegexOptions.IgnoreCase | RegexOptions.ExplicitCapture | RegexOptions.Compiled);
         /// <summary>
         /// Format 3 and later source line: "SourceList:" then Source, Recycle or Source,Recycle,
         /// then at least one space before the species.
         /// </summary>
-        public static Regex SourceRegex3 = new Regex(@"(;RC(\d+|-):(?<Comment>[^\r\n]*))?(^|\r*\n)[^\S\r\n]*(?<Disabled>;)?SourceList:\s*(?<Type>Source|Recycle|Source,Recycle)[^\S\r\n]+(?<Value>[^;\r\n]*)(?(Disabled)\s*;Enabled=false)", RegexOptions.IgnoreCase | RegexOptions.ExplicitCapture | RegexOptions.Compiled);
+        public static Regex SourceRegex3 = new Regex(@"(;RC(\d+|-): ?(?<Comment>[^\r\n]*))?(^|\r*\n)[^\S\r\n]*(?<Disabled>;)?SourceList:\s*(?<Type>Source|Recycle|Source,Recycle)[^\S\r\n]+(?<Value>[^;\r\n]*)(?(Disabled)\s*;Enabled=false)", RegexOptions.IgnoreCase | RegexOptions.ExplicitCapture | RegexOptions.Compiled);
         /// <summary>
         /// The sink line has the same layout in every format version.
         /// </summary>
-        public static Regex SinkRegex = new Regex(@"(;RC(\d+|-):(?<Comment>[^\r\n]*))?(^|\r*\n)[^\S\r\n]*(?<Disabled>;)?(?<Type>Sink)[^\S\r\n]*:(?<Value>[^;\r\n]*)(?(Disabled)\s*;Enabled=false)", RegexOptions.IgnoreCase | RegexOptions.ExplicitCapture | RegexOptions.Compiled);
+        public static Regex SinkRegex = new Regex(@"(;RC(\d+|-): ?(?<Comment>[^\r\n]*))?(^|\r*\n)[^\S\r\n]*(?<Disabled>;)?(?<Type>Sink)[^\S\r\n]*:(?<Value>[^;\r\n]*)(?(Disabled)\s*;Enabled=false)", RegexOptions.IgnoreCase | RegexOptions.ExplicitCapture | RegexOptions.Compiled);
 
         /// <summary>
         /// Invalid only when the species text did not parse as a comma list.
@@ -323,7 +323,7 @@ namespace Reaction_Editor
             }
         /// <summary>
         /// Removes every occurrence from the list. With invalid text, it also drops each raw entry
-        /// whose trimmed text equals the symbol, then joins the rest with ", ".
+        /// whose trimmed text equals the symbol, then joins the rest, trimmed, with ", ".
         /// </summary>
         public void RemoveSpecies(Species c)
             {
@@ -335,7 +335,7 @@ namespace Reaction_Editor
 
             if (!_listOk)
                 {
-                List<string> speciesParts = new List<string>(_rawString.Split(new[] { ',', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
+                List<string> speciesParts = new List<string>(_rawString.Split(new[] { ',', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(part => part.Trim()));
                 // This loops backwards so that RemoveAt does not shift the entries still to be
                 // checked.
                 for (int i = speciesParts.Count - 1; i >= 0; i--)

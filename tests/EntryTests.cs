@@ -51,7 +51,7 @@ namespace Reaction_Editor.Tests
             Assert.Equal("Sink: CuO(s), H2SO4(aq)", Entries[1]);
 
             SelectEntry(1);
-            Assert.Equal(";RC2:  spent" + Environment.NewLine + ";Sink:CuO(s), H2SO4(aq)\r\n;Enabled=False", Find<TextBox>("txtEntry").Text);
+            Assert.Equal(";RC2: spent" + Environment.NewLine + ";Sink:CuO(s), H2SO4(aq)\r\n;Enabled=False", Find<TextBox>("txtEntry").Text);
             Find<Button>("btnRevert").PerformClick();
             Assert.Equal("Sink: CuO(s)", Entries[1]);
 
@@ -84,10 +84,10 @@ namespace Reaction_Editor.Tests
 
             sink.AddSpecies(Species.SpeciesList["CO2(g)"]);
             sink.RemoveSpecies(Species.SpeciesList["CuO(s)"]);
-            Assert.Equal("Sink:  Xyz,  CO2(g)", Entries[0]);
+            Assert.Equal("Sink: Xyz, CO2(g)", Entries[0]);
 
             var clone = sink.Clone(new ListViewItem(new[] { "", "" }));
-            Assert.Equal("Sink:  Xyz,  CO2(g)", clone.LVI.SubItems[1].Text);
+            Assert.Equal("Sink: Xyz, CO2(g)", clone.LVI.SubItems[1].Text);
             Assert.Equal(sink.SpeciesString, clone.SpeciesString);
         }
 
@@ -95,26 +95,29 @@ namespace Reaction_Editor.Tests
         public void HeatExchangeEntriesOfEachTypeAreReadEditedAndReverted()
         {
             Open();
-            foreach (var line in new[]
+            InCommaCulture(() =>
             {
-                "HeatExchange: FinalT = 30",
-                "HeatExchange: FinalT = FeedT",
-                "HeatExchange: Power = 50",
-                "HeatExchange: Electrolysis = 0.4",
-                "HeatExchange: Target = 25, Approach = 0.5, Basis = Feed",
-                "HeatExchange: Ambient = EnvironmentT, Approach = 2"
-            })
-                Click("btnAdd", line);
+                foreach (var line in new[]
+                {
+                    "HeatExchange: FinalT = 30",
+                    "HeatExchange: FinalT = FeedT",
+                    "HeatExchange: Power = 50",
+                    "HeatExchange: Electrolysis = 0.4",
+                    "HeatExchange: Target = 25, Approach = 0.5, Basis = Feed",
+                    "HeatExchange: Ambient = EnvironmentT, Approach = 2"
+                })
+                    Click("btnAdd", line);
 
-            Assert.Equal(new[]
-            {
-                "HeatExchange: FinalT = 30",
-                "HeatExchange: FinalT = FeedT",
-                "HeatExchange: Power = 50",
-                "HeatExchange: Electrolysis = 0.4",
-                "HeatExchange: Target = 25, Approach = 0.5, Basis = Feed",
-                "HeatExchange: Target = EnvironmentT, Approach = 1, Basis = Product"
-            }, Entries);
+                Assert.Equal(new[]
+                {
+                    "HeatExchange: FinalT = 30",
+                    "HeatExchange: FinalT = FeedT",
+                    "HeatExchange: Power = 50",
+                    "HeatExchange: Electrolysis = 0.4",
+                    "HeatExchange: Target = 25, Approach = 0.5, Basis = Feed",
+                    "HeatExchange: Target = EnvironmentT, Approach = 1, Basis = Product"
+                }, Entries);
+            });
 
             SelectEntry(2);
             Click("btnApply", "HeatExchange: Power = 75");

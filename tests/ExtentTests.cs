@@ -120,6 +120,9 @@ namespace Reaction_Editor.Tests
             Assert.Equal(line, ExtentLine);
             Assert.Equal(type, Find<ComboBox>("comboExtentType").SelectedItem);
             Assert.DoesNotContain(LogItems, i => i.ImageKey == "Error");
+
+            InCommaCulture(() => TypeExtent(line));
+            Assert.Equal(line, ExtentLine);
         }
 
         [Fact]
@@ -132,6 +135,9 @@ namespace Reaction_Editor.Tests
             TypeExtent("Extent : Fraction CuO(s) Rate = 0.5 Stabilised");
             Assert.Equal("Extent : Fraction CuO(s) Rate = 0.5 Stabilised", ExtentLine);
             Assert.Equal(ExtentTypes.DynamicRate, Find<ComboBox>("comboExtentType").SelectedItem);
+
+            TypeExtent("Extent : Fraction CuO(s) rate = 0.5 Stabilised");
+            Assert.Equal("Extent : Fraction CuO(s) = 0.5", ExtentLine);
 
             TypeExtent("Extent : Fraction CuO(s) = 50% TimePeriod = 2");
             Assert.Equal("Extent : Fraction CuO(s) = 0.5 TimePeriod = 2", ExtentLine);

@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -35,6 +37,17 @@ namespace Reaction_Editor.Tests
         {
             Window?.Close();
             Window?.Dispose();
+        }
+
+        /// <summary>
+        /// Runs the steps under a culture whose decimal separator is a comma.
+        /// </summary>
+        protected static void InCommaCulture(Action steps)
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try { steps(); }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
         }
 
         protected T Find<T>(string name) where T : Control => (T)Window.Controls.Find(name, true).Single();

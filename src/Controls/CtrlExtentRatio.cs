@@ -42,10 +42,12 @@ namespace Reaction_Editor.Controls
                 if (value != null) {
                     // The second species list comes from the extent, so it is refilled before
                     // Species2 is selected in it.
+                    _comboSpecie2Loading = true;
                     LoadSpecies(_comboExtentSpecie2, TypedExtent.SecondSpeciesAvailable, SelectionType.None);
 
                     _comboBasis.SelectedItem = TypedExtent.Basis;
                     _comboExtentSpecie2.SelectedItem = TypedExtent.Species2;
+                    _comboSpecie2Loading = false;
                 }
                 else {
                     _comboExtentSpecie2.Items.Clear();
