@@ -362,19 +362,19 @@ namespace Reaction_Editor
 
     internal class DynamicFractionExtent : FractionReactedExtent
         {
-        private double _fraction;
+        private double _timePeriod;
 
         public override ExtentTypes Type => ExtentTypes.DynamicFraction;
 
         /// <summary>
-        /// TimePeriod is stored in _fraction, while the fraction itself is the base Value.
+        /// The fraction itself is the base Value.
         /// </summary>
         protected internal double TimePeriod
             {
-            get { return _fraction; }
+            get { return _timePeriod; }
             set
                 {
-                _fraction = value;
+                _timePeriod = value;
                 FireChanged();
                 }
             }
@@ -471,7 +471,7 @@ namespace Reaction_Editor
                 {
 
                 Program.Log.Message(string.Format("Unable to parse Equilibrium Extent '{0}'. Error: {1}", s, ex.Message), MessageType.Error);
-                return new EquilibriumExtent(); ;
+                return new EquilibriumExtent();
                 }
             }
 
