@@ -364,7 +364,7 @@ namespace Reaction_Editor
         /// Loads state from a parsed line. The match must come from one of the three regexes, so
         /// that the Type, Value, Disabled and Comment groups exist.
         /// </summary>
-        internal void SetRegex(Match m, int fmtVer, MessageSource source, string p)
+        internal void SetRegex(Match m, int fmtVer, MessageSource source, string caller)
             {
             OriginalMatch = m;
             _originalFmtVer = fmtVer;
