@@ -29,14 +29,14 @@ namespace Reaction_Editor.Controls
         private ComboBox _comboProperty;
         private Label _lblUnits;
 
-        bool CalcsAvailable => SpModel.LoadedModels.Any();
+        bool ModelsAvailable => SpModel.LoadedModels.Any();
 
         public CtrlExtentSpModelProp()
         {
             this.InitializeComponent();
             // With no models the combo holds a placeholder string, which the selection handler
             // must never assign as a model.
-            if (CalcsAvailable)
+            if (ModelsAvailable)
                 _comboModel.Items.AddRange(SpModel.LoadedModels.Values.ToArray());
             else
                 _comboModel.Items.Add(NoModelsAvaiable);
@@ -63,7 +63,7 @@ namespace Reaction_Editor.Controls
                 {
                     // Setting SelectedItem fires the model handler, which writes the same model
                     // back to the extent.
-                    if (CalcsAvailable)
+                    if (ModelsAvailable)
                         _comboModel.SelectedItem = TypedExtent.SpModel;
                     else
                         _comboModel.SelectedItem = NoModelsAvaiable;
@@ -145,11 +145,11 @@ namespace Reaction_Editor.Controls
             }
         }
 
-        private void _comboCalculation_SelectedIndexChanged(object sender, EventArgs e)
+        private void _comboModel_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // CalcsAvailable check keeps the placeholder string from being cast to a null model
+            // ModelsAvailable check keeps the placeholder string from being cast to a null model
             // and stored.
-            if (_loadingCombos == 0 && TypedExtent != null && CalcsAvailable)
+            if (_loadingCombos == 0 && TypedExtent != null && ModelsAvailable)
                 TypedExtent.SpModel = (_comboModel.SelectedItem as SpModel);
         }
 
@@ -207,7 +207,7 @@ namespace Reaction_Editor.Controls
             this._comboModel.Name = "_comboModel";
             this._comboModel.Size = new System.Drawing.Size(149, 21);
             this._comboModel.TabIndex = 15;
-            this._comboModel.SelectedIndexChanged += new System.EventHandler(this._comboCalculation_SelectedIndexChanged);
+            this._comboModel.SelectedIndexChanged += new System.EventHandler(this._comboModel_SelectedIndexChanged);
             // 
             // _lblProperty
             // 
