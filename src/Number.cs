@@ -176,7 +176,7 @@ namespace Reaction_Editor
             if( left.StorageType == typeof(Mehroz.Fraction) && right.StorageType == typeof(Mehroz.Fraction))
                 return (Number)((Mehroz.Fraction)left.Value + (Mehroz.Fraction)right.Value);
             else 
-                return (Number)((double)(double)left + (double)(double)right);
+                return (Number)((double)left + (double)right);
 
         }
 
@@ -191,7 +191,7 @@ namespace Reaction_Editor
             if (left.StorageType == typeof(Mehroz.Fraction) && right.StorageType == typeof(Mehroz.Fraction))
                 return (Number)((Mehroz.Fraction)left.Value * (Mehroz.Fraction)right.Value);
             else
-                return (Number)((double)(double)left * (double)(double)right);
+                return (Number)((double)left * (double)right);
         }
 
         public static Number operator /(Number left, Number right)
@@ -199,7 +199,7 @@ namespace Reaction_Editor
             if (left.StorageType == typeof(Mehroz.Fraction) && right.StorageType == typeof(Mehroz.Fraction))
                 return (Number)((Mehroz.Fraction)left.Value / (Mehroz.Fraction)right.Value);
             else
-                return (Number)((double)(double)left / (double)(double)right);
+                return (Number)((double)left / (double)right);
         }
 
         public static Number operator %(Number left, Number right)
@@ -207,7 +207,7 @@ namespace Reaction_Editor
             if (left.StorageType == typeof(Mehroz.Fraction) && right.StorageType == typeof(Mehroz.Fraction))
                 return (Number) ((Mehroz.Fraction) left.Value % (Mehroz.Fraction) right.Value);
             else
-                return (Number) ((double) (double) left % (double) (double) right);
+                return (Number) ((double) left % (double) right);
         }
 
         /// <summary>
@@ -218,7 +218,7 @@ namespace Reaction_Editor
             if (left.StorageType == typeof(Mehroz.Fraction) && right.StorageType == typeof(Mehroz.Fraction))
                 return (Mehroz.Fraction)left.Value == (Mehroz.Fraction)right.Value;
             else
-                return (double)(double)left == (double)(double)right;
+                return (double)left == (double)right;
         }
 
         public static bool operator !=(Number left, Number right)
