@@ -68,18 +68,18 @@ namespace Reaction_Editor
 
                 // Only the first '=' splits the line, so "A=x=y" gives Id "A" and the single value
                 // "x=y".
-                var @split = lineraw.Split(new[] { '=' }, 2);
-                if (@split.Length < 2)
+                var split = lineraw.Split(new[] { '=' }, 2);
+                if (split.Length < 2)
                 {
                     // Unable to find an `=` in the line, so no key=values
                     _unparseable.Add(Tuple.Create(segmentName, lineraw));
                     continue;
                 }
 
-                var id = @split[0].Trim();
+                var id = split[0].Trim();
                 // Fields are not trimmed one by one, and "A=" still yields one empty value, so a
                 // stored line never has Length 0.
-                var values = @split[1].Trim().Split(new[] { ',' });
+                var values = split[1].Trim().Split(new[] { ',' });
 
                 currentSegment.Add(new IniLine() { Id = id, Values = values });
             }
@@ -248,16 +248,16 @@ namespace Reaction_Editor
             int speciesCount = 0;
             List<int> indexes = new List<int>();
             Dictionary<int, string> groups = new Dictionary<int, string>();
-            foreach (var id in lines)
+            foreach (var line in lines)
             {
                 // An annotation line has a first value starting with "Annotation" and the group
                 // name second. Its index is the Id without its first character, e.g.
                 // "S5=Annotation,Oxides" gives index 5 and group "Oxides".
-                if (!id[0].StartsWith("Annotation", StringComparison.OrdinalIgnoreCase)
-                    || id.Length < 2 || !int.TryParse(id.Id.Remove(0, 1), out i))
+                if (!line[0].StartsWith("Annotation", StringComparison.OrdinalIgnoreCase)
+                    || line.Length < 2 || !int.TryParse(line.Id.Remove(0, 1), out i))
                     continue;
                 indexes.Add(i);
-                var group = id[1];
+                var group = line[1];
                 // A second annotation with the same index makes Dictionary.Add throw.
                 groups.Add(i, group);
 
@@ -332,9 +332,9 @@ namespace Reaction_Editor
 
                 // From field 12 on, fields come in element-name and amount pairs. With 17 fields
                 // the pairs are 12/13 and 14/15, and field 16 is ignored.
-                for (int elementCount = 12; elementCount < item.Length - 1; elementCount += 2)
+                for (int field = 12; field < item.Length - 1; field += 2)
                 {
-                    string elementName = item[elementCount];
+                    string elementName = item[field];
                     if (!Element.ElementList.ContainsKey(elementName))
                     {
                         // The placeholder (atomic number -1, NaN mass) is registered, so each
@@ -344,7 +344,7 @@ namespace Reaction_Editor
                     }
                     // Number.Parse throws FormatException on a bad amount. Nothing here catches
                     // it, so it ends the whole load.
-                    sp.Elements.Add(Element.ElementList[elementName], Number.Parse(item[elementCount + 1]));
+                    sp.Elements.Add(Element.ElementList[elementName], Number.Parse(item[field + 1]));
                 }
 
                 // Charge is stored as an extra element entry only when charge balance is enforced.
