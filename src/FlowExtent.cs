@@ -55,7 +55,7 @@ namespace Reaction_Editor
         /// <summary>
         /// The value is reset to zero on conversion, even from another flow extent.
         /// </summary>
-        public FlowExtent(ReactionExtent _extent, ExtentTypes type) : base(_extent)
+        public FlowExtent(ReactionExtent original, ExtentTypes type) : base(original)
         {
             _type = type;
             Value = 0;
