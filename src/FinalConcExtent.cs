@@ -18,7 +18,7 @@ namespace Reaction_Editor
         private ExtentTypes _type;
         [Browsable(false)]
         public override ExtentTypes Type { get { return _type; } }
-        private double _t = double.NaN;
+        private double _temperature = double.NaN;
         private Basis _basis = Basis.Mass;
         private IPhase _inPhase = IPhase.Liquid;
 
@@ -43,14 +43,14 @@ namespace Reaction_Editor
         [DisplayName(@"Temperature"), Description(@"The Temperature to relize the Extent and reaction at.")]
         internal double Temperature
         {
-            get { return _t; }
+            get { return _temperature; }
             set
             {
                 // NaN means no temperature is set, and NaN never equals NaN, so it is tested on
                 // its own to avoid raising a change when nothing changed.
-                if (_t == value || (double.IsNaN(_t) && double.IsNaN(value)))
+                if (_temperature == value || (double.IsNaN(_temperature) && double.IsNaN(value)))
                     return;
-                _t = value;
+                _temperature = value;
                 FireChanged();
             }
         }
