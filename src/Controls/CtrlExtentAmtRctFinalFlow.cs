@@ -64,8 +64,7 @@ namespace Reaction_Editor.Controls
                 base.CurrentExtent = value;
                 if (value != null)
                 {
-                    FlowExtent curExt = value as FlowExtent;
-                    _comboBasis.SelectedItem = curExt.Basis;
+                    _comboBasis.SelectedItem = TypedExtent.Basis;
                     SetUnitsLabel();
                 }
             }
